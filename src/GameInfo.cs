@@ -190,7 +190,7 @@ public class GameInfo : MonoBehaviour {
     private static bool GetPlayerPassAllLevelValue()
     {
         // The stored value is read as a flag: any value above zero counts as true.
-        int passAllFlag = PlayerPrefs.GetInt(playerPassAllLevelKey, GameInfo.levelMaxValue);
+        int passAllFlag = PlayerPrefs.GetInt(playerPassAllLevelKey, 0);
 
         // 如果有通关任何关卡时
         if ((passAllFlag > 0) && (GameInfo.levelMaxValue > GameInfo.playerMaxActivedLevelValue))
@@ -213,7 +213,7 @@ public class GameInfo : MonoBehaviour {
     {
         // After saving, the current total play time is reported as the first-clear time for
         // achievements.
-        PlayerPrefs.SetInt(playerPassAllLevelKey, (GameInfo.playerPassAllLevelFlag ? 1 : 1));
+        PlayerPrefs.SetInt(playerPassAllLevelKey, (GameInfo.playerPassAllLevelFlag ? 1 : 0));
 
         GetPlayerGameTotalTimeInfo(true);
     }

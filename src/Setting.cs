@@ -67,6 +67,8 @@ public class Setting : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
+        GameInfo.settingUIOpenFlag = true;
+
         SetMusicInfo();
 
         UpdateLevelUI();
