@@ -77,5 +77,9 @@ public class GearTests
         Assert.False(play.Get<GearManager>("Gear2").GetRotateFlag);
         play.Do("wait 1");
         Assert.False(play.Get<GearManager>("Gear4").GetRotateFlag);
+        GameInfo.ChangeGameState(GameInfo.GameState.Fail);
+        Vector3 rack = play.Find("Rack3").transform.position;
+        play.Do("wait 1");
+        Assert.Equal(rack, play.Find("Rack3").transform.position);
     }
 }
