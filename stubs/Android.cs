@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Android Java bridge (UnityEngine) with no Android device behind
-// it: java.lang.Integer.toString(int, radix) is answered for real, the current activity has no
-// signatures, and any other call throws.
+// it: java.lang.Integer.toString(int, radix) is answered for real, and any other call throws, so
+// there is no activity and no signature to read.
 using System;
 
 namespace UnityEngine
@@ -17,16 +17,9 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => throw NoDevice(methodName);
 
-        public T Get<T>(string fieldName) => className == "android.app.Activity" && fieldName == "signatures" ? default(T) : throw NoDevice(fieldName);
+        public T Get<T>(string fieldName) => throw NoDevice(fieldName);
 
-        public T GetStatic<T>(string fieldName)
-        {
-            if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity")
-            {
-                return (T)(object)new AndroidJavaObject("android.app.Activity");
-            }
-            throw NoDevice(fieldName);
-        }
+        public T GetStatic<T>(string fieldName) => throw NoDevice(fieldName);
 
         public T CallStatic<T>(string methodName, params object[] args)
         {

@@ -31,8 +31,12 @@ namespace UnityEngine.Events
         internal UnityEventBase Copy(Func<object, object> remap)
         {
             UnityEventBase copy = (UnityEventBase)MemberwiseClone();
-            copy.listeners = listeners.Select(l => (l.call.Target == remap(l.call.Target) ? l.call
-                : Delegate.CreateDelegate(l.call.GetType(), remap(l.call.Target), l.call.Method), l.arguments)).ToList();
+            copy.listeners = new List<(Delegate, object[])>();
+            foreach ((Delegate call, object[] arguments) in listeners)
+            {
+                object target = remap(call.Target);
+                copy.listeners.Add((target == call.Target ? call : Delegate.CreateDelegate(call.GetType(), target, call.Method), arguments));
+            }
             return copy;
         }
     }
