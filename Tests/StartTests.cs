@@ -63,6 +63,9 @@ public class StartTests
         play.Do("click Back", "wait 2");
         Assert.Equal(15, PlayerPrefs.GetInt("GearPlayerNowLevel", -1));
         Assert.NotNull(play.Find("Rack1"));
+        play.Do("type LevelInput x");
+        Assert.Equal(1, play.Count(@"\[Exception\] System.FormatException"));
+        Assert.Equal(15, GameInfo.levelValue);
         play.Do("type LevelInput 3", "click Next", "wait 2");
         Assert.NotNull(play.Find("Light4"));
         Assert.Equal(3, play.Count(@"LevelUI\(Clone\) plays click"));

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -23,7 +24,14 @@ namespace UnityEngine.Events
             foreach ((Delegate call, object[] arguments) in listeners.ToList())
             {
                 int count = call.Method.GetParameters().Length;
-                call.DynamicInvoke(arguments.Length > 0 ? arguments : eventArguments.Take(count).ToArray());
+                try
+                {
+                    call.DynamicInvoke(arguments.Length > 0 ? arguments : eventArguments.Take(count).ToArray());
+                }
+                catch (TargetInvocationException ex)
+                {
+                    Debug.Log("[Exception] " + ex.InnerException);
+                }
             }
         }
 
