@@ -54,4 +54,28 @@ public class ProgressTests
         Assert.Equal("Best time", play.Get<Text>("ThanksScore").text);
         Assert.Equal("Play time", play.Get<Text>("ThanksTotalTime").text);
     }
+
+    [Fact]
+    public void SavesWithLevelGapsOrAStalePassAllFlagLoadAsSaved()
+    {
+        Play play = Play.Saved(0, 15, 1);
+        PlayerPrefs.SetString("GearPlayerBestScore", "{\"passLevelValue\":2,\"2\":100,\"5\":25}");
+        PlayerPrefs.SetString("GearPlayerTotalTime", "{\"passLevelValue\":1,\"5\":{\"nowLevelPlayCount\":2,\"1\":30,\"2\":12}}");
+        play = play.Again().Do("wait 2");
+        Assert.Equal(0, play.Count(@"\[Exception\]GameInfo"));
+        Assert.Equal("00:02:05", play.Get<Text>("ThanksScore").text);
+        Assert.Equal("00:00:42", play.Get<Text>("ThanksTotalTime").text);
+
+        play = new Play().Do("wait 2", "type LevelInput 5", "click Restart", "wait 2", "click Gear1", "wait 4");
+        play.Again().Do("wait 5");
+        foreach (string key in new[] { "GearPlayerBestScore", "GearPlayerTotalTime" })
+        {
+            Assert.Contains("\"5\":", PlayerPrefs.GetString(key, ""));
+            Assert.Contains("\"6\":", PlayerPrefs.GetString(key, ""));
+        }
+
+        play = Play.Saved(1, 1, 1).Do("wait 2");
+        Assert.Null(play.Find("Back"));
+        Assert.Equal(0, PlayerPrefs.GetInt("GearPlayerPassAllLevel", 1));
+    }
 }

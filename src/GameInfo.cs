@@ -197,6 +197,7 @@ public class GameInfo : MonoBehaviour {
         {
             // 设置玩家通关所有关卡状态
             GameInfo.playerPassAllLevelFlag = false;
+            passAllFlag = 0;
 
             // Runs during static initialization, so it writes to PlayerPrefs as soon as GameInfo
             // is first touched.
@@ -264,8 +265,8 @@ public class GameInfo : MonoBehaviour {
     /// </summary>
     private static Dictionary<int, int> GetPlayerBestScoreInfo()
     {
-        // Expected JSON shape: {"passLevelValue": n, "1": t1, ..., "n": tn}. Keys are read as 1..n
-        // in sequence.
+        // Expected JSON shape: {"passLevelValue": n, "level": time, ...}, one key for each of the n
+        // levels saved, whatever their numbers.
         Dictionary<int, int> playerBestScoreDic = new Dictionary<int, int>();
 
         // 获取文件信息
@@ -287,11 +288,15 @@ public class GameInfo : MonoBehaviour {
                     if(passLevelValue > 0)
                     {
                         // 添加所有关卡的的成绩
-                        for (int i = 1; i <= passLevelValue; i++)
+                        foreach (string levelKey in playerBestScoreJson.Keys)
                         {
-                            // Add throws on a duplicate key, but the keys are unique because the
-                            // loop counts upward.
-                            playerBestScoreDic.Add(i, (int)playerBestScoreJson[i.ToString()]);
+                            // Every key but the count is a level; JSON keys are unique, so Add
+                            // does not throw.
+                            if (levelKey == passLevelValueKey)
+                            {
+                                continue;
+                            }
+                            playerBestScoreDic.Add(int.Parse(levelKey), (int)playerBestScoreJson[levelKey]);
                         }
                     }
                 }
@@ -396,8 +401,6 @@ public class GameInfo : MonoBehaviour {
     {
         if(playerPassLevelBestScoreDic.Count > 0)
         {
-            // The count written here is the number of entries, but the loader reads keys 1..count.
-            // That only matches when the stored levels run contiguously from 1.
             int _passLevelValue = playerPassLevelBestScoreDic.Count;
 
             JsonData bestScoreJsonData = new JsonData();
@@ -479,12 +482,17 @@ public class GameInfo : MonoBehaviour {
                     if (passLevelValue > 0)
                     {
 
-                        for(int i = 1; i <= passLevelValue; i++)
+                        foreach (string levelKey in playerTotalTimeJson.Keys)
                         {
+                            // Every key but the count is a level, as with best scores.
+                            if (levelKey == passLevelValueKey)
+                            {
+                                continue;
+                            }
                             List<int> levelTotalTimeList = new List<int>();
 
                             // 对应level值
-                            JsonData everyTimeJson = playerTotalTimeJson[i.ToString()];
+                            JsonData everyTimeJson = playerTotalTimeJson[levelKey];
                             // 读取消耗时间
                             int everyTimeValue = (int)everyTimeJson[nowLevelPlayCountKey];
                             // Attempt keys are 1-based, matching the format written by
@@ -495,7 +503,7 @@ public class GameInfo : MonoBehaviour {
                             }
 
                             // 写入每个关卡的数据
-                            playerTotalTimeDic.Add(i, levelTotalTimeList);
+                            playerTotalTimeDic.Add(int.Parse(levelKey), levelTotalTimeList);
                         }
                     }
                 }
@@ -516,7 +524,6 @@ public class GameInfo : MonoBehaviour {
     {
         if (playerTotalTimeDic.Count > 0)
         {
-            // As with best scores, the loader assumes level keys run 1..Count without gaps.
             int _passLevelValue = playerTotalTimeDic.Count;
 
             JsonData totalTimeJsonData = new JsonData();
