@@ -54,6 +54,10 @@ public class SettingTests
         Assert.Null(play.Find("Setting"));
         Assert.False(GameInfo.settingUIOpenFlag);
         Assert.NotNull(play.Find("Light3"));
+
+        play = Play.Saved(5, 6).Do("wait 2", "click SettingButton", "click ToggleLevel", "click Jump", "wait 2");
+        Assert.Null(play.Find("Setting"));
+        Assert.Equal(5, GameInfo.levelValue);
     }
 
     [Fact]

@@ -43,7 +43,8 @@ public class Setting : MonoBehaviour
     public GameObject audioSliderObj;
 
     /// <summary>
-    /// Defaults to 1 until a level button is clicked.
+    /// The level that the grid marks as chosen when it is built or reopened, then the last level
+    /// button clicked.
     /// </summary>
     private int chooseLevel = 1;
     /// <summary>
@@ -129,6 +130,7 @@ public class Setting : MonoBehaviour
                     tempItemImage.sprite = levelItemBGSpriteArr[1];
                     tempItemText.color = choosedLevelTextColor;
                     lastChooseLevelObj = tempItem;
+                    chooseLevel = i;
                 }
                 else if(i > GameInfo.playerMaxActivedLevelValue)
                 {
@@ -173,6 +175,7 @@ public class Setting : MonoBehaviour
                 tempItemImage.sprite = levelItemBGSpriteArr[1];
                 tempItemText.color = choosedLevelTextColor;
                 lastChooseLevelObj = tempItem;
+                chooseLevel = i;
             }
             else if (i > GameInfo.playerMaxActivedLevelValue)
             {
