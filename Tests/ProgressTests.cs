@@ -40,13 +40,19 @@ public class ProgressTests
         Assert.NotNull(play.Find("Back"));
     }
 
+    /// <summary>The thanks screen on a save that has passed all levels, with these saved times.</summary>
+    private static Play Thanks(string bestScore, string totalTime)
+    {
+        Play play = Play.Saved(0, 15, 1);
+        PlayerPrefs.SetString("GearPlayerBestScore", bestScore);
+        PlayerPrefs.SetString("GearPlayerTotalTime", totalTime);
+        return play.Again().Do("wait 2");
+    }
+
     [Fact]
     public void ThanksScreenShowsTheSummedTimes()
     {
-        Play play = Play.Saved(0, 15, 1);
-        PlayerPrefs.SetString("GearPlayerBestScore", "{\"passLevelValue\":2,\"1\":3600,\"2\":125}");
-        PlayerPrefs.SetString("GearPlayerTotalTime", "{\"passLevelValue\":1,\"1\":{\"nowLevelPlayCount\":2,\"1\":3000,\"2\":725}}");
-        play = play.Again().Do("wait 2");
+        Play play = Thanks("{\"passLevelValue\":2,\"1\":3600,\"2\":125}", "{\"passLevelValue\":1,\"1\":{\"nowLevelPlayCount\":2,\"1\":3000,\"2\":725}}");
         Assert.Equal("01:02:05", play.Get<Text>("ThanksScore").text);
         Assert.Equal("01:02:05", play.Get<Text>("ThanksTotalTime").text);
 
@@ -58,10 +64,7 @@ public class ProgressTests
     [Fact]
     public void SavesWithLevelGapsOrAStalePassAllFlagLoadAsSaved()
     {
-        Play play = Play.Saved(0, 15, 1);
-        PlayerPrefs.SetString("GearPlayerBestScore", "{\"passLevelValue\":2,\"2\":100,\"5\":25}");
-        PlayerPrefs.SetString("GearPlayerTotalTime", "{\"passLevelValue\":1,\"5\":{\"nowLevelPlayCount\":2,\"1\":30,\"2\":12}}");
-        play = play.Again().Do("wait 2");
+        Play play = Thanks("{\"passLevelValue\":2,\"2\":100,\"5\":25}", "{\"passLevelValue\":1,\"5\":{\"nowLevelPlayCount\":2,\"1\":30,\"2\":12}}");
         Assert.Equal(0, play.Count(@"\[Exception\]GameInfo"));
         Assert.Equal("00:02:05", play.Get<Text>("ThanksScore").text);
         Assert.Equal("00:00:42", play.Get<Text>("ThanksTotalTime").text);
