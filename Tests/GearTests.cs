@@ -45,6 +45,13 @@ public class GearTests
         Assert.Equal(-90, first.GetRotateAngle);
         Assert.Equal(45, second.GetRotateAngle);
         Assert.Contains(play.Find("Gear3"), first.passiveObjList);
+        play.Find("Gear3").transform.position = new Vector3(2.5f, 20, 0);
+        play.Do("wait 0.1");
+        Assert.False(second.GetRotateFlag);
+        Assert.Empty(first.passiveObjList);
+        play.Find("Gear3").transform.position = new Vector3(2.5f, 0, 0);
+        play.Do("wait 0.1");
+        Assert.True(second.GetRotateFlag);
         play.Find("Gear1").transform.position = new Vector3(-20, 0, 0);
         play.Do("wait 0.2");
         Assert.False(first.GetRotateFlag || second.GetRotateFlag);

@@ -348,6 +348,12 @@ public class GearManager : MonoBehaviour {
                             ResetGear(false);
 
                             freeGearPowerObj = null;
+
+                            // 动力来源是自由齿轮时,移除受被动影响的齿轮
+                            if (collision.gameObject.tag == "Gear" && collision.gameObject.GetComponent<GearManager>().gearType == GearType.free)
+                            {
+                                collision.gameObject.GetComponent<GearManager>().ChangePassiveObjList(2, gameObject);
+                            }
                         }
                     }
                     break;
