@@ -649,8 +649,8 @@ public class GameInfo : MonoBehaviour {
     private static void GetAudioValue()
     {
         // Both volumes default to 1, which is full volume, when nothing has been saved.
-        audioValue = PlayerPrefs.GetFloat("GameAudioValue", 1);
-        musicValue = PlayerPrefs.GetFloat("GameMusicValue", 1);
+        audioValue = PlayerPrefs.GetFloat(GameConst.gameAudioKey, 1);
+        musicValue = PlayerPrefs.GetFloat(GameConst.gameMusicKey, 1);
 
         // 改变音乐音量
         ChangeMusicValue(musicValue);

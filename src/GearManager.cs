@@ -98,7 +98,7 @@ public class GearManager : MonoBehaviour {
             case GearSize.small:
                 if (gearType == GearType.power)
                 {
-                    rotateAngle = powerGearClockWiseFlag ? -90 : smallRotateAngle;
+                    rotateAngle = powerGearClockWiseFlag ? -smallRotateAngle : smallRotateAngle;
                 }
                 else
                 {
@@ -108,7 +108,7 @@ public class GearManager : MonoBehaviour {
             case GearSize.big:
                 if (gearType == GearType.power)
                 {
-                    rotateAngle = powerGearClockWiseFlag ? -45 : bigRotateAngle;
+                    rotateAngle = powerGearClockWiseFlag ? -bigRotateAngle : bigRotateAngle;
                 }
                 else
                 {
@@ -216,7 +216,7 @@ public class GearManager : MonoBehaviour {
         if (gearType == GearType.free)
         {
             // 触发的是齿轮时
-            if (collision.gameObject.tag == "Gear")
+            if (collision.gameObject.tag == GameConst.tagGear)
             {
                 // 发生的齿轮类型判断
                 {
@@ -270,7 +270,7 @@ public class GearManager : MonoBehaviour {
                 }
             }
             // 触发的是推拉必时(未考虑吸引推拉必的应用值(日后有需求可加))
-            else if (collision.gameObject.tag == "Rack")
+            else if (collision.gameObject.tag == GameConst.tagRack)
             {
                 // 当自由齿轮未赋值时
                 if (freeGearPowerObj == null)
@@ -338,8 +338,8 @@ public class GearManager : MonoBehaviour {
         {
             switch (collision.gameObject.tag)
             {
-                case "Gear":
-                case "Rack":
+                case GameConst.tagGear:
+                case GameConst.tagRack:
                     // 恢复自己的速度
                     {
                         // 如果离开的对象是当前的动力来源,则置空(每个自由齿轮同时只有一个动力齿轮(/ = /))
@@ -350,7 +350,7 @@ public class GearManager : MonoBehaviour {
                             freeGearPowerObj = null;
 
                             // 动力来源是自由齿轮时,移除受被动影响的齿轮
-                            if (collision.gameObject.tag == "Gear" && collision.gameObject.GetComponent<GearManager>().gearType == GearType.free)
+                            if (collision.gameObject.tag == GameConst.tagGear && collision.gameObject.GetComponent<GearManager>().gearType == GearType.free)
                             {
                                 collision.gameObject.GetComponent<GearManager>().ChangePassiveObjList(2, gameObject);
                             }

@@ -142,7 +142,7 @@ public class LevelChange : MonoBehaviour
 
         PlayUIAudio();
 
-        if (GameInfo.levelValue < 15)
+        if (GameInfo.levelValue < GameInfo.levelMaxValue)
         {
             GameInfo.levelValue++;
         }
@@ -176,7 +176,7 @@ public class LevelChange : MonoBehaviour
         }
         else
         {
-            GameInfo.levelValue = 15;
+            GameInfo.levelValue = GameInfo.levelMaxValue;
         }
 
         SceneManager.LoadSceneAsync("LoadLevel");

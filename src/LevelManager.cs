@@ -132,7 +132,7 @@ public class LevelManager : MonoBehaviour
             }
         }
 
-        winOrFailSoundObj = GameObject.FindGameObjectWithTag("WinOrFailSound");
+        winOrFailSoundObj = GameObject.FindGameObjectWithTag(GameConst.tagWinOrFailSoundObj);
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ public class LevelManager : MonoBehaviour
         }
 
         // 得到指定场景或序列编号的摄像机
-        GameObject cameraObj = GameObject.FindWithTag("MainCamera");
+        GameObject cameraObj = GameObject.FindWithTag(GameConst.tagMainCamera);
 
         // The zoom target is the size of this object's camera minus 1, while the animation changes
         // the MainCamera-tagged camera. These are assumed to be the same object.

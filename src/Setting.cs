@@ -112,7 +112,7 @@ public class Setting : MonoBehaviour
 
             // Items are named "1".."15". UpdateLevelUI and ClickToChooseLevel look them up and
             // parse these names, so renaming breaks both.
-            for(int i = 1; i <= 15; i++)
+            for(int i = 1; i <= GameInfo.levelMaxValue; i++)
             {
                 tempItem = GameObject.Instantiate(levelItem);
                 tempItem.name = "" + i;
@@ -163,7 +163,7 @@ public class Setting : MonoBehaviour
         Image tempItemImage;
         Text tempItemText;
 
-        for (int i = 1; i <= 15; i++)
+        for (int i = 1; i <= GameInfo.levelMaxValue; i++)
         {
             // Find returns null if an item is missing, which then throws on .gameObject.
             tempItem = levelRootTran.Find("" + i).gameObject;
@@ -392,7 +392,7 @@ public class Setting : MonoBehaviour
     {
         print("MusicSliderChange value" + value);
 
-        PlayerPrefs.SetFloat("GameMusicValue", value);
+        PlayerPrefs.SetFloat(GameConst.gameMusicKey, value);
 
         GameInfo.ChangeMusicValue(value);
     }
@@ -401,7 +401,7 @@ public class Setting : MonoBehaviour
     {
         print("AudioSliderChange value" + value);
 
-        PlayerPrefs.SetFloat("GameAudioValue", value);
+        PlayerPrefs.SetFloat(GameConst.gameAudioKey, value);
 
         GameInfo.ChangeAudioValue(value);
     }
