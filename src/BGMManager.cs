@@ -44,7 +44,7 @@ public class BGMManager : MonoBehaviour {
 
         if (targetBGMSoundObj != null)
         {
-            GameObject tempObj = GameObject.Instantiate(targetBGMSoundObj) as GameObject;
+            GameObject tempObj = GameObject.Instantiate(targetBGMSoundObj);
 
             tempObj.name = "BGMRandomObj";
             // The object survives scene loads. Each run of this method makes a new one.

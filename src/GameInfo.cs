@@ -151,9 +151,7 @@ public class GameInfo : MonoBehaviour {
     private static int GetPlayerMaxActivedLevelValue()
     {
         // Returns 1 when nothing has been saved, so the first level is always available.
-        int maxActivedLevelValue = PlayerPrefs.GetInt(playerMaxActivedLevelKey, 1);
-
-        return maxActivedLevelValue;
+        return PlayerPrefs.GetInt(playerMaxActivedLevelKey, 1);
     }
 
     /// <summary>
@@ -169,9 +167,7 @@ public class GameInfo : MonoBehaviour {
     /// </summary>
     private static int GetPlayerNowLevelValue()
     {
-        int playerLevelValue = PlayerPrefs.GetInt(playerNowLevelKey, 1);
-
-        return playerLevelValue;
+        return PlayerPrefs.GetInt(playerNowLevelKey, 1);
     }
 
     /// <summary>
@@ -226,9 +222,7 @@ public class GameInfo : MonoBehaviour {
     {
         get
         {
-            int winCount = PlayerPrefs.GetInt(playerWinCountKey, 0);
-
-            return winCount;
+            return PlayerPrefs.GetInt(playerWinCountKey, 0);
         }
         set
         {
@@ -247,9 +241,7 @@ public class GameInfo : MonoBehaviour {
     {
         get
         {
-            int failCount = PlayerPrefs.GetInt(playerFailCountKey, 0);
-
-            return failCount;
+            return PlayerPrefs.GetInt(playerFailCountKey, 0);
         }
         set
         {
@@ -370,12 +362,7 @@ public class GameInfo : MonoBehaviour {
             // 记录总共消耗的时间
             if (playerTotalTimeDic.ContainsKey(level))
             {
-                List<int> _timeList = playerTotalTimeDic[level];
-
-                _timeList.Add(score);
-
-                // Reassigning is a no-op because the list is mutated in place.
-                playerTotalTimeDic[level] = _timeList;
+                playerTotalTimeDic[level].Add(score);
             }
             else
             {
@@ -401,11 +388,9 @@ public class GameInfo : MonoBehaviour {
     {
         if(playerPassLevelBestScoreDic.Count > 0)
         {
-            int _passLevelValue = playerPassLevelBestScoreDic.Count;
-
             JsonData bestScoreJsonData = new JsonData();
             // 添加通过关卡数
-            bestScoreJsonData[passLevelValueKey] = _passLevelValue;
+            bestScoreJsonData[passLevelValueKey] = playerPassLevelBestScoreDic.Count;
 
             foreach (KeyValuePair<int, int> _item in playerPassLevelBestScoreDic)
             {
@@ -524,11 +509,9 @@ public class GameInfo : MonoBehaviour {
     {
         if (playerTotalTimeDic.Count > 0)
         {
-            int _passLevelValue = playerTotalTimeDic.Count;
-
             JsonData totalTimeJsonData = new JsonData();
             // 添加通过关卡数
-            totalTimeJsonData[passLevelValueKey] = _passLevelValue;
+            totalTimeJsonData[passLevelValueKey] = playerTotalTimeDic.Count;
 
             foreach (KeyValuePair<int, List<int>> _item in playerTotalTimeDic)
             {

@@ -140,8 +140,6 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     private void ChangeCameraSize()
     {
-        float screenHeight = Screen.height;
-
         // 当前正交的大小
         float orthographicSize = GetComponent<Camera>().orthographicSize;
         // 目标的宽高比
