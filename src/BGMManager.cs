@@ -10,7 +10,7 @@ public class BGMManager : MonoBehaviour {
 
     private const int longBGMCount = 2;//长音乐数量
 
-    private int longBGMCRandomIndex;//长音乐随机索引
+    private int longBGMRandomIndex;//长音乐随机索引
 
 	// Use this for initialization
 	void Start () {
@@ -32,15 +32,15 @@ public class BGMManager : MonoBehaviour {
         {
             // The integer Random.Range excludes its maximum, so the index is 0 or 1. Only players
             // past level 10 can get the second track.
-            longBGMCRandomIndex = Random.Range(0, longBGMCount);
+            longBGMRandomIndex = Random.Range(0, longBGMCount);
         }
         else {
-            longBGMCRandomIndex = 0;
+            longBGMRandomIndex = 0;
         }
 
         // The prefabs must sit in a Resources folder under these exact names. If one is missing,
         // nothing plays and no error is logged.
-        targetBGMSoundObj = longBGMCRandomIndex == 0 ? Resources.Load<GameObject>("BGMObj0") : Resources.Load<GameObject>("BGMObj1");
+        targetBGMSoundObj = longBGMRandomIndex == 0 ? Resources.Load<GameObject>("BGMObj0") : Resources.Load<GameObject>("BGMObj1");
 
         if (targetBGMSoundObj != null)
         {

@@ -11,7 +11,7 @@ public class BGMRandom : MonoBehaviour {
 
     private int randomBGMCount;
 
-    private int randomBGMCRandomIndex;//随机音乐索引
+    private int randomBGMRandomIndex;//随机音乐索引
 
     // Use this for initialization
     void Start () {
@@ -57,16 +57,16 @@ public class BGMRandom : MonoBehaviour {
 
         try
         {
-            if (randomBGMCRandomIndex < randomBGMCount)
+            if (randomBGMRandomIndex < randomBGMCount)
             {
-                randomBGMSource.clip = BGMRandomSoundArr[randomBGMCRandomIndex];
-                randomBGMCRandomIndex++;
+                randomBGMSource.clip = BGMRandomSoundArr[randomBGMRandomIndex];
+                randomBGMRandomIndex++;
             }
             else
             {
                 // After the last clip the index wraps to 0.
-                randomBGMCRandomIndex = 0;
-                randomBGMSource.clip = BGMRandomSoundArr[randomBGMCRandomIndex];
+                randomBGMRandomIndex = 0;
+                randomBGMSource.clip = BGMRandomSoundArr[randomBGMRandomIndex];
             }
 
             randomBGMSource.Play();
@@ -87,9 +87,9 @@ public class BGMRandom : MonoBehaviour {
         {
             // The index stays in 0..count-1. With an empty array the lookup throws, the exception
             // is logged, and the check tries again every 2 seconds.
-            randomBGMCRandomIndex = UnityEngine.Random.Range(0, randomBGMCount);
+            randomBGMRandomIndex = UnityEngine.Random.Range(0, randomBGMCount);
 
-            randomBGMSource.clip = BGMRandomSoundArr[randomBGMCRandomIndex];
+            randomBGMSource.clip = BGMRandomSoundArr[randomBGMRandomIndex];
 
             randomBGMSource.Play();
         }

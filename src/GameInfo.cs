@@ -429,11 +429,11 @@ public class GameInfo : MonoBehaviour {
             // Example: 3725 s gives 1 h, remaining 125 s gives 2 min, leaving 5 s, formatted as
             // "01:02:05".
             _hourValue = _timeValue / 3600;
-            int _remainTimeIndex = (_timeValue - (_hourValue * 3600));
-            _minuteValue = _remainTimeIndex / 60;
-            _remainTimeIndex -= _minuteValue * 60;
+            int _remainTimeValue = (_timeValue - (_hourValue * 3600));
+            _minuteValue = _remainTimeValue / 60;
+            _remainTimeValue -= _minuteValue * 60;
 
-            _secondValue = _remainTimeIndex;
+            _secondValue = _remainTimeValue;
 
             scoreStr = string.Format("{0}:{1}:{2}", _hourValue.ToString("00"), _minuteValue.ToString("00"), _secondValue.ToString("00"));
         }
@@ -558,9 +558,9 @@ public class GameInfo : MonoBehaviour {
         {
             foreach (KeyValuePair<int, List<int>> _item in playerTotalTimeDic)
             {
-                foreach (int all in _item.Value)
+                foreach (int playTime in _item.Value)
                 {
-                    _timeValue += all;
+                    _timeValue += playTime;
                 }
             }
         }
@@ -574,11 +574,11 @@ public class GameInfo : MonoBehaviour {
 
             // Hours are not capped at 24. 90000 s formats as "25:00:00".
             _hourValue = _timeValue / 3600;
-            int _remainTimeIndex = (_timeValue - (_hourValue * 3600));
-            _minuteValue = _remainTimeIndex / 60;
-            _remainTimeIndex -= _minuteValue * 60;
+            int _remainTimeValue = (_timeValue - (_hourValue * 3600));
+            _minuteValue = _remainTimeValue / 60;
+            _remainTimeValue -= _minuteValue * 60;
 
-            _secondValue = _remainTimeIndex;
+            _secondValue = _remainTimeValue;
 
             timeStr = string.Format("{0}:{1}:{2}", _hourValue.ToString("00"), _minuteValue.ToString("00"), _secondValue.ToString("00"));
         }
@@ -599,9 +599,9 @@ public class GameInfo : MonoBehaviour {
             {
                 foreach (KeyValuePair<int, List<int>> _item in playerTotalTimeDic)
                 {
-                    foreach (int all in _item.Value)
+                    foreach (int playTime in _item.Value)
                     {
-                        _timeValue += all;
+                        _timeValue += playTime;
                     }
                 }
             }

@@ -93,11 +93,11 @@ public class LevelManager : MonoBehaviour
 
             if (thanksTotalTimeText != null)
             {
-                string totoalTimeStr = GameInfo.GetPlayGameTotalTime();
+                string totalTimeStr = GameInfo.GetPlayGameTotalTime();
 
-                if (!string.IsNullOrEmpty(totoalTimeStr))
+                if (!string.IsNullOrEmpty(totalTimeStr))
                 {
-                    thanksTotalTimeText.text = totoalTimeStr;
+                    thanksTotalTimeText.text = totalTimeStr;
                 }
             }
 

@@ -26,16 +26,16 @@ public class MoveAndRotate : MonoBehaviour
 
     void Start()
     {
-        Vector3[] conners = new Vector3[4];
+        Vector3[] corners = new Vector3[4];
         // GetWorldCorners fills the array as bottom-left, top-left, top-right, bottom-right, and
         // the four assignments below depend on that order. The corners are read once, so moving or
         // resizing the background later is not picked up.
-        screenBGTran.GetComponent<RectTransform>().GetWorldCorners(conners);
+        screenBGTran.GetComponent<RectTransform>().GetWorldCorners(corners);
 
-        leftDownVector3 = conners[0];
-        leftUpVector3 = conners[1];
-        rightUpVector3 = conners[2];
-        rightDownVector3 = conners[3];
+        leftDownVector3 = corners[0];
+        leftUpVector3 = corners[1];
+        rightUpVector3 = corners[2];
+        rightDownVector3 = corners[3];
 
 
         // AutoAdsorptiontoEdge must be on the same GameObject; otherwise DoMove fails on its first

@@ -12,8 +12,8 @@ public class NewBehaviourScript : MonoBehaviour
 
     private float colorAlphaValue;
 
-    private System.DateTime time_new = System.DateTime.Now;
-    private System.DateTime time_new1 = System.DateTime.Now;
+    private System.DateTime createTime = System.DateTime.Now;
+    private System.DateTime nowTime = System.DateTime.Now;
     private System.TimeSpan timeSpanValue;
 
     void Start()
@@ -44,10 +44,10 @@ public class NewBehaviourScript : MonoBehaviour
                     colorAlphaValue = BGImage.color.a + colorChangeValue * Time.deltaTime;
                     if (colorAlphaValue >= 0.5f)
                     {
-                        // time_new is set only when the field is initialised, so every logged time
+                        // createTime is set only when the field is initialised, so every logged time
                         // is measured from when this component was created.
-                        time_new1 = System.DateTime.Now;
-                        timeSpanValue = time_new1 - time_new;
+                        nowTime = System.DateTime.Now;
+                        timeSpanValue = nowTime - createTime;
                         print(string.Format("show0 time:{0}", timeSpanValue.TotalMilliseconds));
                     }
                 }
@@ -58,8 +58,8 @@ public class NewBehaviourScript : MonoBehaviour
                     colorAlphaValue = 1f;
                     BGChangeFlag = false;
 
-                    time_new1 = System.DateTime.Now;
-                    timeSpanValue = time_new1 - time_new;
+                    nowTime = System.DateTime.Now;
+                    timeSpanValue = nowTime - createTime;
                     print(string.Format("show time:{0}", timeSpanValue.TotalMilliseconds));
                 }
                 
@@ -81,8 +81,8 @@ public class NewBehaviourScript : MonoBehaviour
                     colorAlphaValue = BGImage.color.a - colorChangeValue * Time.deltaTime;
                     if (colorAlphaValue <= 0.5f)
                     {
-                        time_new1 = System.DateTime.Now;
-                        timeSpanValue = time_new1 - time_new;
+                        nowTime = System.DateTime.Now;
+                        timeSpanValue = nowTime - createTime;
                         print(string.Format("hide0 time:{0}", timeSpanValue.TotalMilliseconds));
                     }
                 }
@@ -96,8 +96,8 @@ public class NewBehaviourScript : MonoBehaviour
                     BGImage.color = new Color(BGImage.color.r, BGImage.color.g, BGImage.color.b, colorAlphaValue);
                     print(string.Format("hide BGImage.color.a:{0},deltaTime:{1}", BGImage.color.a, Time.deltaTime));
                     BGImage.gameObject.SetActive(false);
-                    time_new1 = System.DateTime.Now;
-                    timeSpanValue = time_new1 - time_new;
+                    nowTime = System.DateTime.Now;
+                    timeSpanValue = nowTime - createTime;
                     print(string.Format("hide time:{0}", timeSpanValue.TotalMilliseconds));
                 }
                 else

@@ -51,7 +51,7 @@ public class Setting : MonoBehaviour
     /// UpdateLevelUI runs from OnEnable, which comes before Start. This flag skips it until
     /// InitChooseLevelUI has created the items.
     /// </summary>
-    private bool createlLevelFlag = false;
+    private bool createLevelFlag = false;
 
     private Color chooseToggleColor = new Color(0.86f, 0.54f, 0.33f);
     private Color basicLevelTextColor = new Color(0.6f, 0.6f, 0.6f);
@@ -148,13 +148,13 @@ public class Setting : MonoBehaviour
                 tempItem.SetActive(true);
             }
 
-            createlLevelFlag = true;
+            createLevelFlag = true;
         }
     }
 
     private void UpdateLevelUI()
     {
-        if (!createlLevelFlag)
+        if (!createLevelFlag)
         {
             return;
         }
